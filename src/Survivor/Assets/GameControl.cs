@@ -8,11 +8,11 @@ public class GameControl : MonoBehaviour
     public Text scoreText;
 
     private int scoreValue;
-    private float zombieSpawnSpeed = 5.0f;
+    private float zombieSpawnPeriod = 5.0f;
     private float timer;
     private void Start()
     {
-        timer = zombieSpawnSpeed;
+        timer = zombieSpawnPeriod;
     }
     void Update()
     {
@@ -20,7 +20,7 @@ public class GameControl : MonoBehaviour
         if (timer < 0.0f)
         {
             Instantiate(zombie, new Vector3(Random.Range(430f, 588f), 30, Random.Range(570f, 630f)), Quaternion.identity);
-            timer = zombieSpawnSpeed;
+            timer = zombieSpawnPeriod;
         }
         scoreText.text = "Total Number of Zombies Killed: " + scoreValue.ToString();
     }
